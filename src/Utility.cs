@@ -5,16 +5,10 @@ using System.Reflection;
 using System.Configuration;
 using System.IO;
 using System.Windows.Forms;
-using Evvavex.Core.View;
-using Evvavex.Core.View_Model;
 using Evvavex.Core.BusinessLogic;
-using Evvavex.Core.ViewModel;
 
-using Evvavex.Core.ExceptionHandling;
-using Evvavex.Core.ControlModel;
 using Evvavex.Core.Model;
 using Evvavex.Core.JSON;
-using Evvavex.Core.Api;
 using System.Security.Cryptography;
 using log2 = log4net.Config;
 using Newtonsoft.Json;
