@@ -9,7 +9,7 @@ using log4net;
 
 namespace Evvavex.Core.DAL.Managers
 {
-    class CampaignContactEntryManager : ICampaignContactEntryManager
+    public class CampaignContactEntryManager : ICampaignContactEntryManager
     {
          private static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>

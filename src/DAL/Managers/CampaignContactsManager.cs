@@ -344,22 +344,20 @@ namespace Evvavex.Core.DAL.Managers
                             dbCacmpCont.email = contact.email;
                             // Each followup date goes through a string round trip and then
                             // ToUniversalTime before it is stored, so these columns end up in UTC
-                            // while the other date fields are copied as given. A null value
-                            // becomes an empty string, which Convert.ToDateTime cannot parse; that
-                            // exception is caught by the outer handler and none of the batch is
-                            // saved.
-                            dbCacmpCont.initial_contact = Convert.ToDateTime(contact.initial_contact.ToString()).ToUniversalTime();
-                            dbCacmpCont.first_followup = Convert.ToDateTime(contact.first_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.second_followup = Convert.ToDateTime(contact.second_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.third_followup = Convert.ToDateTime(contact.third_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.fourth_followup = Convert.ToDateTime(contact.fourth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.fifth_followup = Convert.ToDateTime(contact.fifth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.sixth_followup = Convert.ToDateTime(contact.sixth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.seventh_followup = Convert.ToDateTime(contact.seventh_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.eighth_followup = Convert.ToDateTime(contact.eighth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.ninth_followup = Convert.ToDateTime(contact.ninth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.tenth_followup = Convert.ToDateTime(contact.tenth_followup.ToString()).ToUniversalTime();
-                            dbCacmpCont.eleventh_followup = Convert.ToDateTime(contact.eleventh_followup.ToString()).ToUniversalTime();
+                            // while the other date fields are copied as given. A null date stays
+                            // null.
+                            dbCacmpCont.initial_contact = contact.initial_contact == null ? null : (DateTime?)Convert.ToDateTime(contact.initial_contact.ToString()).ToUniversalTime();
+                            dbCacmpCont.first_followup = contact.first_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.first_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.second_followup = contact.second_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.second_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.third_followup = contact.third_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.third_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.fourth_followup = contact.fourth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.fourth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.fifth_followup = contact.fifth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.fifth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.sixth_followup = contact.sixth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.sixth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.seventh_followup = contact.seventh_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.seventh_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.eighth_followup = contact.eighth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.eighth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.ninth_followup = contact.ninth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.ninth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.tenth_followup = contact.tenth_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.tenth_followup.ToString()).ToUniversalTime();
+                            dbCacmpCont.eleventh_followup = contact.eleventh_followup == null ? null : (DateTime?)Convert.ToDateTime(contact.eleventh_followup.ToString()).ToUniversalTime();
                             dbCacmpCont.second_response = contact.second_response;
                             dbCacmpCont.updated_at = contact.updated_at;
                             dbCacmpCont.campaign_contact_uid = contact.campaign_contact_uid;
@@ -408,9 +406,13 @@ namespace Evvavex.Core.DAL.Managers
             }
         }
 
+        /// <summary>
+        /// Merges server records: rows matched by campaign_contact_uid are updated and the rest are
+        /// added as new rows.
+        /// </summary>
         public void UpdateAll(IQueryable<campaign_contact> campContacts)
         {
-            
+            SaveAll(UpdateCampaingContacts(campContacts).AsQueryable());
         }
         /// <summary>
         /// Merges server records into local rows by matching campaign_contact_uid. Matched rows are
