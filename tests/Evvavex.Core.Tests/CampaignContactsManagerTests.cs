@@ -131,7 +131,7 @@ namespace Evvavex.Core.Tests
 
             var stored = manager.GetByEmail("e1@example.com");
             Assert.Equal("S-9", stored.campaign_contact_uid);
-            Assert.Equal(fromServer.initial_contact.Value.ToUniversalTime(), stored.initial_contact);
+            Assert.Equal(fromServer.initial_contact.Value.ToUniversalTime(), stored.initial_contact.Value.ToUniversalTime());
             Assert.Null(stored.first_followup);
         }
 
