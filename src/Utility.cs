@@ -25,8 +25,9 @@ namespace Evvavex.Core
     public class Utility
     {
         /// <summary>
-        /// Seed for local contact ids; the first id handed out is Outlook1001. It is not persisted,
-        /// so ids repeat after a restart.
+        /// Seed for local contact ids; the first id handed out is Outlook1001. GetSQLLiteFile raises
+        /// it to the highest id already stored in an existing campaign database, so ids go on from
+        /// there after a restart.
         /// </summary>
         public static int OUTLOOK_COUNTER = 1000;
 
@@ -93,6 +94,16 @@ namespace Evvavex.Core
                 else
                 {
                     IsSQLSchemaExist = true;
+                    using (var connection = new SQLiteConnection(string.Format("data source={0}", dbFile)))
+                    using (var command = new SQLiteCommand("SELECT max(CAST(substr(local_uid, @start) AS INTEGER)) FROM campaign_contacts WHERE local_uid LIKE @prefix", connection))
+                    {
+                        command.Parameters.AddWithValue("@start", "Outlook".Length + 1);
+                        command.Parameters.AddWithValue("@prefix", "Outlook%");
+                        connection.Open();
+                        object stored = command.ExecuteScalar();
+                        if (stored != DBNull.Value)
+                            OUTLOOK_COUNTER = Math.Max(OUTLOOK_COUNTER, Convert.ToInt32(stored));
+                    }
                 }
 
                 return string.Format("data source={0}", dbFile);

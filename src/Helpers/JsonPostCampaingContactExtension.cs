@@ -37,9 +37,8 @@ namespace Evvavex.Core.Helpers
         /// <summary>
         /// Dates from initial contact through the eleventh follow-up are converted from local to
         /// UTC and written as "yyyy-MM-ddTHH:mm:ss" plus "Z"; a local 09:30 at UTC+5:30 becomes
-        /// "…T04:00:00Z". Bounce, response and lead-generated dates are only formatted with "Z"
-        /// appended, with no conversion. Missing created_at or updated_at are filled with the
-        /// current local time.
+        /// "…T04:00:00Z". Bounce, response and lead-generated dates are converted to UTC the same
+        /// way. Missing created_at or updated_at are filled with the current local time.
         /// </summary>
         private static List<ContactData> ToJSONContactData(this IQueryable<campaign_contact> contacts)
         {
@@ -65,8 +64,8 @@ namespace Evvavex.Core.Helpers
                     ninth_followup = c.ninth_followup == null ? null : Convert.ToDateTime(c.ninth_followup.ToString()).ToUniversalTime().ToString("s") + "Z",
                     tenth_followup = c.tenth_followup == null ? null : Convert.ToDateTime(c.tenth_followup.ToString()).ToUniversalTime().ToString("s") + "Z",
                     eleventh_followup = c.eleventh_followup == null ? null : Convert.ToDateTime(c.eleventh_followup.ToString()).ToUniversalTime().ToString("s") + "Z",
-                    bounce = c.bounce == null ? null : c.bounce.Value.ToString("s") + "Z",
-                    response_date = c.response_date == null ? null : c.response_date.Value.ToString("s")+"Z",
+                    bounce = c.bounce == null ? null : c.bounce.Value.ToUniversalTime().ToString("s") + "Z",
+                    response_date = c.response_date == null ? null : c.response_date.Value.ToUniversalTime().ToString("s")+"Z",
                     first_reponse = c.first_response,
                     second_reponse = c.second_response,
                     local_uid = c.local_uid,
@@ -74,7 +73,7 @@ namespace Evvavex.Core.Helpers
                     updated_at = (c.updated_at == null) ? System.DateTime.Now : c.updated_at.Value,
                     assigned_to=c.assigned_to,
                     lead_summary_token=c.lead_summary_token,
-                    lead_generated_at = c.lead_generated_at == null ? null : c.lead_generated_at.Value.ToString("s") + "Z",
+                    lead_generated_at = c.lead_generated_at == null ? null : c.lead_generated_at.Value.ToUniversalTime().ToString("s") + "Z",
                     color_code=c.color_code,
                     dnc_flag=c.dnc_flag,
                     contact_status = c.contact_status,

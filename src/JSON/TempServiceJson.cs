@@ -97,7 +97,7 @@ namespace Evvavex.Core.JSON
         public string last_name { get; set; }
         
         [StringLength(200)]
-        public string email { get; set; }="test@contoso.com";
+        public string email { get; set; }
         [StringLength(200)]
         public string alternate_email { get; set; }
         [StringLength(30)]

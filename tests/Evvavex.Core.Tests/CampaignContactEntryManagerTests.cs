@@ -48,7 +48,9 @@ namespace Evvavex.Core.Tests
                 Entry("E1", "S-1", 1, DateTime.Now),
                 Entry("E2", "S-2", 0, DateTime.Now),
                 Entry("E3", "S-3", 1, lastSync.AddHours(-1)),
-                Entry("E4", "S-4", 1, DateTime.Now)
+                Entry("E4", "S-4", 1, DateTime.Now),
+                Entry("E5", "S-", 1, DateTime.Now),
+                Entry("E6", "", 1, DateTime.Now)
             }.AsQueryable());
 
             Assert.Equal("E1", manager.GetEntrysToUpdate("S-1,S-2,S-3", lastSync).Single().entry_id);

@@ -16,22 +16,36 @@ namespace Evvavex.Core.Tests
         [Fact]
         public void PayloadCarriesCampaignMemberAndUtcFollowUps()
         {
-            long campaignId = AddCampaign();
-            Utility.UserInfo = new User { MemberId = 41 };
-            var sent = new DateTime(2026, 3, 2, 9, 30, 0);
-            manager.Save(new campaign_contact { email = "gus@example.com", local_uid = "Outlook1001", sync_status = "0", campaign_id = campaignId, initial_contact = sent });
-            manager.Save(new campaign_contact { email = "hal@example.com", local_uid = "Outlook1002", sync_status = "0", campaign_id = campaignId });
-            DateTime before = DateTime.Now;
+            // Mono takes the local time zone from TZ: at UTC+5:30 a local time sent as UTC shows.
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                long campaignId = AddCampaign();
+                Utility.UserInfo = new User { MemberId = 41 };
+                var sent = new DateTime(2026, 3, 2, 9, 30, 0);
+                manager.Save(new campaign_contact { email = "gus@example.com", local_uid = "Outlook1001", sync_status = "0", campaign_id = campaignId, initial_contact = sent,
+                    bounce = sent, response_date = sent, lead_generated_at = sent });
+                manager.Save(new campaign_contact { email = "hal@example.com", local_uid = "Outlook1002", sync_status = "0", campaign_id = campaignId });
+                DateTime before = DateTime.Now;
 
-            var payload = manager.GetAllNewContactUIDs().ToJsonPostCampaignContact().CampaignContactStatusObject;
+                var payload = manager.GetAllNewContactUIDs().ToJsonPostCampaignContact().CampaignContactStatusObject;
 
-            Assert.Equal(CampaignUid, payload.campaign_uid);
-            Assert.Equal("41", payload.member_id);
-            Assert.Equal(new[] { "hal@example.com", "gus@example.com" }, payload.ContactsDataStatus.Select(c => c.email));
-            var gus = payload.ContactsDataStatus[1];
-            Assert.Equal(sent.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss") + "Z", gus.initial_contact);
-            Assert.Null(gus.first_followup);
-            Assert.InRange(gus.created_at, before, DateTime.Now);
+                Assert.Equal(CampaignUid, payload.campaign_uid);
+                Assert.Equal("41", payload.member_id);
+                Assert.Equal(new[] { "hal@example.com", "gus@example.com" }, payload.ContactsDataStatus.Select(c => c.email));
+                var gus = payload.ContactsDataStatus[1];
+                Assert.Equal(sent.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss") + "Z", gus.initial_contact);
+                Assert.Equal(new[] { "2026-03-02T04:00:00Z", "2026-03-02T04:00:00Z", "2026-03-02T04:00:00Z" }, new[] { gus.bounce, gus.response_date, gus.lead_generated_at });
+                Assert.Null(gus.first_followup);
+                Assert.InRange(gus.created_at, before, DateTime.Now);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using Evvavex.Core.DAL.Managers;
+using Evvavex.Core.Domain;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -6,7 +8,7 @@ using Xunit;
 
 namespace Evvavex.Core.Tests
 {
-    public class UtilityTests
+    public class UtilityTests : CampaignDatabase
     {
         [Fact]
         public void LocalContactIdsAreConsecutive()
@@ -16,6 +18,18 @@ namespace Evvavex.Core.Tests
 
             Assert.Matches(new Regex(@"^Outlook\d{4,}$"), first);
             Assert.Equal(int.Parse(first.Substring(7)) + 1, int.Parse(second.Substring(7)));
+        }
+
+        [Fact]
+        public void LocalContactIdsGoOnFromTheStoredOnesAfterARestart()
+        {
+            string stored = Utility.GenerateUniqueLocalContactUID();
+            new CampaignContactsManager().Save(new campaign_contact { email = "ivy@example.com", local_uid = stored, sync_status = "0", campaign_id = AddCampaign() });
+
+            Utility.OUTLOOK_COUNTER = 1000;
+            Utility.GetSQLLiteFile(CampaignUid);
+
+            Assert.Equal("Outlook" + (int.Parse(stored.Substring(7)) + 1), Utility.GenerateUniqueLocalContactUID());
         }
     }
 }

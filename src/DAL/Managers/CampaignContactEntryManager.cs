@@ -133,9 +133,8 @@ namespace Evvavex.Core.DAL.Managers
 
 
         /// <summary>
-        /// campContUIDsString is searched as one string, so a UID that is a substring of a listed
-        /// UID also matches; for example "12" matches inside "A123". An empty campaign_contact_uid
-        /// matches any string.
+        /// campContUIDsString lists the UIDs separated by commas (spaces allowed); a row matches
+        /// only a whole listed UID.
         /// </summary>
         public IQueryable<campaign_contact_entrys> GetEntrysToUpdate(string campContUIDsString, DateTime LastSyncDateTime)
         {
@@ -143,7 +142,8 @@ namespace Evvavex.Core.DAL.Managers
             {
                 // The context is left open for deferred execution, so errors in the filter appear
                 // only when the caller enumerates, outside this try block.
-                return new EvvavexDbContext().CampContEntry.Where(t => t.flag_status == 1 && campContUIDsString.Contains(t.campaign_contact_uid) && t.updated_at > LastSyncDateTime);
+                string[] campContUIDs = campContUIDsString.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                return new EvvavexDbContext().CampContEntry.Where(t => t.flag_status == 1 && campContUIDs.Contains(t.campaign_contact_uid) && t.updated_at > LastSyncDateTime);
             }
             catch (Exception ex)
             {

@@ -215,9 +215,11 @@ namespace Evvavex.Core.DAL.Managers
         {
             try
             {
-                var db = new EvvavexDbContext();
-                long cmpId = db.Campaigns.Where(b => b.campaign_uid == campUId).FirstOrDefault().id;
-                return cmpId;
+                using (var db = new EvvavexDbContext())
+                {
+                    long cmpId = db.Campaigns.Where(b => b.campaign_uid == campUId).FirstOrDefault().id;
+                    return cmpId;
+                }
             }
             catch (Exception e)
             {
