@@ -36,11 +36,11 @@ namespace Evvavex.Core.Domain
         public Nullable<System.DateTime> bounce { get; set; }
         public string campaigner { get; set; }
         /// <summary>
-        /// 2147483647 is int.MaxValue, meaning no practical length limit.
+        /// Int32.MaxValue means no practical length limit.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string first_response { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string second_response { get; set; }
         [StringLength(20)]
         public string lead_status_value { get; set; }

@@ -14,29 +14,29 @@ namespace Evvavex.Core.Domain
         public long id { get; set; }
         public System.DateTime created_at { get; set; }
         public System.DateTime updated_at { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string initial_draft { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string first_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string second_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string third_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string fourth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string fifth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string sixth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string seventh_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string eighth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string ninth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string tenth_follow_up { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string eleventh_follow_up { get; set; }
         /// <summary>
         /// Foreign key to campaign, paired with the navigation property below.

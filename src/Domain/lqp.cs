@@ -17,15 +17,15 @@ namespace Evvavex.Core.Domain
         [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
       
         public long id { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string solution_market { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string region_name { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string industry_name { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string department_name { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string target_list { get; set; }
         /// <summary>
         /// Stored as SQLite real, so large revenue values may lose precision.
@@ -39,9 +39,9 @@ namespace Evvavex.Core.Domain
         public long campaign_id { get; set; }
     
         public virtual campaign campaign { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string lqp_titles { get; set; }
-        [StringLength(2147483647)]
+        [StringLength(Int32.MaxValue)]
         public string domain_name { get; set; }
         /// <summary>
         /// Sizes are text, not numbers, so ranges or labels fit but cannot be compared numerically
