@@ -119,13 +119,11 @@ namespace Evvavex.Core
         {
             try
             {
-                Assembly lxAssembly = Assembly.GetExecutingAssembly();
-                string currentAssemblyLocation = lxAssembly.Location;
+                Assembly assembly = Assembly.GetExecutingAssembly();
                 // CodeBase is used instead of Location so shadow-copied loads still point at the
                 // real install folder.
-                Uri currentAssemblyUri = new Uri(lxAssembly.CodeBase);
-                string dir_path = Path.GetDirectoryName(currentAssemblyUri.LocalPath.ToString());
-                return dir_path;
+                Uri currentAssemblyUri = new Uri(assembly.CodeBase);
+                return Path.GetDirectoryName(currentAssemblyUri.LocalPath);
             }
             catch (System.Exception ex)
             {
@@ -159,8 +157,7 @@ namespace Evvavex.Core
         {
             try
             {
-                string localAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                return localAppDataFolder;
+                return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             }
             catch (System.Exception ex)
             {

@@ -47,8 +47,7 @@ namespace Evvavex.Core.Services
                 // either a JToken, null or an empty string.
                 if (!String.IsNullOrEmpty(responseString))
                 {
-                    var json = JToken.Parse(responseString);
-                    return json;
+                    return JToken.Parse(responseString);
                 }
                 else
                 {

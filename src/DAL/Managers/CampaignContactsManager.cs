@@ -113,8 +113,7 @@ namespace Evvavex.Core.DAL.Managers
             {
                 using (EvvavexDbContext db = new EvvavexDbContext())
                 {
-                    var campContact = db.CampaignContacts.FirstOrDefault(t => t.id == id);
-                    return campContact;
+                    return db.CampaignContacts.FirstOrDefault(t => t.id == id);
                 }
             }
             catch (Exception e)
@@ -135,8 +134,7 @@ namespace Evvavex.Core.DAL.Managers
                     // A contact matches on either its primary or its alternate address, and the
                     // first match is returned. If several rows share the address, which one comes
                     // back depends on database order.
-                    var campContact = db.CampaignContacts.FirstOrDefault(t => (t.email.Equals(emailId, StringComparison.OrdinalIgnoreCase) || t.alternate_email.Equals(emailId, StringComparison.OrdinalIgnoreCase)));
-                    return campContact;
+                    return db.CampaignContacts.FirstOrDefault(t => (t.email.Equals(emailId, StringComparison.OrdinalIgnoreCase) || t.alternate_email.Equals(emailId, StringComparison.OrdinalIgnoreCase)));
                 }
             }
             catch (Exception e)

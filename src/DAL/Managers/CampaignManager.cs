@@ -217,8 +217,7 @@ namespace Evvavex.Core.DAL.Managers
             {
                 using (var db = new EvvavexDbContext())
                 {
-                    long cmpId = db.Campaigns.Where(b => b.campaign_uid == campUId).FirstOrDefault().id;
-                    return cmpId;
+                    return db.Campaigns.Where(b => b.campaign_uid == campUId).FirstOrDefault().id;
                 }
             }
             catch (Exception e)
