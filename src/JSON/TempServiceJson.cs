@@ -119,7 +119,6 @@ namespace Evvavex.Core.JSON
         /// the database.
         /// </summary>
         [Index(IsUnique = true)]
-        [Index(IsUnique = true)]
         public string local_uid { get; set; }
         public string color_code { get; set; }
         public long soft_delete { get; set; }
